@@ -1,0 +1,10 @@
+namespace Hardware.BrimeRiaSupport.Api.Contracts
+{
+    /// <summary>
+    /// Puts a request on the wire; it does not read the reply.
+    /// </summary>
+    public interface IBrimeRiaRequestWriter
+    {
+        void Write(IBrimeRiaRequest request);
+    }
+}

@@ -1,0 +1,17 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+using Hardware.BrimeRiaSupport.Api.Models.Requests;
+using Hardware.BrimeRiaSupport.Api.Models.Responses;
+
+namespace Hardware.BrimeRiaSupport.Api.Domain.RequestHandlers
+{
+    /// <summary>
+    /// Plain exchange with no extra handling; a timeout reaches the caller as an exception.
+    /// </summary>
+    public class DataStreamRequestHandler : BasicRequestHandler<DataStreamRequest, DataStreamResponse>
+    {
+        public DataStreamRequestHandler(IBrimeRiaLogger logger, IBrimeRiaPipe pipe, IBrimeRiaRequestWriter<DataStreamRequest> writer, IBrimeRiaResponseReader<DataStreamResponse> reader)
+            : base(logger, pipe, writer, reader)
+        {
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using Hardware.BrimeRiaSupport.Api.Contracts;
+using Hardware.BrimeRiaSupport.Api.Models.Responses;
+using JetBrains.Annotations;
+
+namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
+{
+    public class ReadSensorsResponseReader : BaseResponseReader<ReadSensorsResponse>
+    {
+        public ReadSensorsResponseReader([NotNull] IBrimeRiaLogger logger, [NotNull] IBrimeRiaResponseParser parser, [NotNull] IBrimeRiaPipe pipe)
+            : base(logger, parser, pipe)
+        {
+        }
+
+        public override IBrimeRiaResponse Read(IBrimeRiaRequest request = null)
+        {
+            var response = ReadBase();
+
+            IBrimeRiaResponse readSensorsResponse;
+
+            if (response.StatusResponse.StatusCode == BrimeRiaStatusCodes.OK)
+            {
+                //    CODE:U:03:USDDLLDLDIAD
+                var sensors = Parser.ParseSegments(response.Packets[0].Payload);
+                // Only the first segment is kept, as a single-entry sensor list.
+                string deviceName = sensors[0];
+                readSensorsResponse = new ReadSensorsResponse(new List<string>() { deviceName });
+            }
+            else
+            {
+                // On a non-OK status this returns a device info response rather than a sensors
+                // response.
+                readSensorsResponse = new DeviceInfoResponse(response.StatusResponse);
+            }
+
+            Logger.Debug("Response deserialized.");
+
+            return readSensorsResponse;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Hardware.BrimeRiaSupport.Api.Models.Requests
+{
+    public class ConfigureRequest : BaseRequest
+    {
+        /// <summary>
+        /// The payload may be longer than one packet holds; the pipe then splits it across packets.
+        /// </summary>
+        public ConfigureRequest(byte[] payload) : base("c")
+        {
+            this.Payload = payload;
+        }
+
+        public string ConfigHexString { get; set; }
+    }
+}

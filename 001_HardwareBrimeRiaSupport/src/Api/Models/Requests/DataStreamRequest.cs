@@ -1,0 +1,15 @@
+namespace Hardware.BrimeRiaSupport.Api.Models.Requests
+{
+    /// <summary>
+    /// Data Stream Request.
+    /// </summary>
+    public class DataStreamRequest : BaseRequest
+    {
+        /// <summary>
+        /// Code "s"; the provider casts the reply to DataStreamResponse.
+        /// </summary>
+        public DataStreamRequest() : base("s")
+        {
+        }
+    }
+}

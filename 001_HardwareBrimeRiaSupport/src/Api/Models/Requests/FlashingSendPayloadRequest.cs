@@ -1,0 +1,13 @@
+namespace Hardware.BrimeRiaSupport.Api.Models.Requests
+{
+    /// <summary>
+    /// Flashing Send Payload To Board Request.
+    /// </summary>
+    public class FlashingSendPayloadRequest : BaseRequest
+    {
+        /// <summary>
+        /// Code "p"; Payload stays null unless a caller sets it.
+        /// </summary>
+        public FlashingSendPayloadRequest() : base("p") { }
+    }
+}
