@@ -36,6 +36,20 @@ namespace Brimeria.Contracts
             return validationElements;
         }
 
-       
+        /// <summary>
+        /// Wraps this object's own annotation failures in a result, with the prefix put before each
+        /// element's PropertyName.
+        /// </summary>
+        protected internal BrimeriaValidationResult ValidateObject(string prefix)
+        {
+            var elements = ValidateDataAnnotations();
+
+            foreach (var element in elements)
+            {
+                element.PropertyName = prefix + element.PropertyName;
+            }
+
+            return new BrimeriaValidationResult { Elements = elements };
+        }
     }
 }

@@ -278,7 +278,7 @@ namespace Brimeria.Contracts
         }
 
         /// <summary>
-        /// Checks only a Temperature measurement with a T_TC sensor. Such a measurement needs a
+        /// Checks only a Temperature measurement with a Thermocouple sensor. Such a measurement needs a
         /// compensation channel whose Channel and ChannelInterface are both defined.
         /// </summary>
         private void PerformTemperatureValidations(BrimeriaValidationResult result)
@@ -287,7 +287,7 @@ namespace Brimeria.Contracts
           
             if (MeasurementType == MeasurementTypes.Temperature)            
             {
-                if (Sensor.SensorType == SensorTypes.T_TC)
+                if (Sensor.SensorType == SensorTypes.Thermocouple)
                 {
                     // The null test must stay first so the members are read only on an existing
                     // CompensationChannel.

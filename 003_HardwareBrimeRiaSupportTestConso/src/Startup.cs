@@ -37,6 +37,167 @@ namespace Hardware.BrimeRiaSupport.TestConsole
         static Func<object, Task<object>> notifyCOMError;
 
         /// <summary>
+        /// Code page 437, which every serial port here uses, is not built into .NET.
+        /// </summary>
+        static Startup()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
+        /// <summary>
+        /// Runs commands from the script file named by the first argument, or else from the
+        /// console, until Exit. A second argument sends the output to that file instead of the
+        /// console. A command that fails writes its message and the next command is read.
+        /// </summary>
+        public static void Main(string[] args)
+        {
+            _commandParser = new CommandParser();
+            var fileWriter = args.Length > 1 ? new FileInfoWriter(args[1]) : null;
+            if (fileWriter != null)
+            {
+                displayHandler = fileWriter;
+            }
+
+            ICommandManager commandManager = args.Length > 0
+                ? new FileCommandManager(_commandParser, args[0], displayHandler)
+                : new ConsoleCommandManager(_commandParser);
+            try
+            {
+                DisplaySerialSettings();
+                CommandInput input;
+                while ((input = commandManager.GetNextCommand()).Command != ConsoleCommands.Exit)
+                {
+                    try
+                    {
+                        RunCommand(input);
+                    }
+                    catch (Exception e)
+                    {
+                        displayHandler.WriteLine(BaseInfoWriter.TextTypes.Error, e.Message);
+                    }
+                }
+            }
+            finally
+            {
+                commandManager.Dispose();
+                fileWriter?.Dispose();
+                displayHandler = new ConsoleInfoWriter();
+            }
+        }
+
+        private static void RunCommand(CommandInput input)
+        {
+            switch (input.Command)
+            {
+                case ConsoleCommands.SetSerialPort:
+                    displayHandler.WriteLine(SetSerialPort(GetParameter(input, "Port name: ")));
+                    DisplaySerialSettings();
+                    break;
+                case ConsoleCommands.RunGetDeviceInfo:
+                    displayHandler.DisplayAsText(RunApiCommand(a => a.GetDeviceInfo()));
+                    break;
+                case ConsoleCommands.RunGetFirmwareVersion:
+                    displayHandler.DisplayAsText(RunApiCommand(a => a.GetFirmwareVersion()));
+                    break;
+                case ConsoleCommands.RunReadSensors:
+                    displayHandler.DisplayAsText(RunApiCommand(a => a.ReadSensors()));
+                    break;
+                case ConsoleCommands.RunFlashLed:
+                    displayHandler.DisplayAsText(RunApiCommand(a => a.FlashLed()));
+                    break;
+                case ConsoleCommands.RunReset:
+                    RunApiCommand(a => a.Reset());
+                    displayHandler.DisplayAsText(RunApiCommand(a => a.HaltDataStream()));
+                    break;
+                case ConsoleCommands.RunBulkConfigureForDefaults:
+                    displayHandler.WriteLine(RunBulkConfigureForDefaults());
+                    break;
+                case ConsoleCommands.RunSample:
+                    var sampleRequest = new SampleRequest(1);
+                    var sampleResult = RunApiCommand(a => a.Sample(sampleRequest));
+                    RunApiCommand(a => a.HaltDataStream());
+                    displayHandler.DisplayAsText(sampleResult);
+                    break;
+                case ConsoleCommands.RunStream:
+                    displayHandler.DisplayAsText(RunApiCommand(a => a.DataStream(new DataStreamRequest())));
+                    break;
+                case ConsoleCommands.ReadStreamMine:
+                    displayHandler.DisplayAsText(RunApiCommand(a => a.DataStream(new DataStreamRequest())));
+                    ReadStream();
+                    break;
+                case ConsoleCommands.ReadStream:
+                    ReadStream();
+                    break;
+                case ConsoleCommands.RunHaltDataStream:
+                    displayHandler.DisplayAsText(RunApiCommand(a => a.HaltDataStream()));
+                    break;
+                case ConsoleCommands.ApplyConfigFile:
+                    var request = GenerateRequestFromConfigFile(File.ReadAllText(GetParameter(input, "Solution file: ")));
+                    if (request != null)
+                    {
+                        displayHandler.DisplayAsText(RunApiCommand(a => a.Configure(request)));
+                    }
+                    break;
+                case ConsoleCommands.FlashBoard:
+                    FlashBoard(GetParameter(input, "Flash file: "));
+                    break;
+                default:
+                    displayHandler.WriteLine(BaseInfoWriter.TextTypes.Invalid, "That is not a command.");
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The first parameter of the script line, else what the user types at the prompt.
+        /// </summary>
+        private static string GetParameter(CommandInput input, string message)
+        {
+            return input.Params.Count > 0 ? input.Params[0].ToString() : displayHandler.ReadLine(message);
+        }
+
+        /// <summary>
+        /// Reads the running stream as streamData does, showing each sample, until Enter is pressed;
+        /// then halts the stream and shows the halt's response.
+        /// </summary>
+        private static void ReadStream()
+        {
+            var logBrimeRia = NewLogger();
+            var reader = new DataStreamReader(logBrimeRia, new BasicResponseParser(), new BrimeRiaSerialPortPipe(logBrimeRia, SetupNewSerialPort(), NewPipeSettings()));
+            reader.NotifyDataEvent += (source, response) => displayHandler.DisplayAsText(response);
+            reader.NotifyErrorEvent += (source, errMsg) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Error, errMsg);
+            reader.GetStream();
+            displayHandler.ReadLine("Press Enter to stop the stream..." + Environment.NewLine);
+            displayHandler.DisplayAsText(reader.StopStream());
+        }
+
+        /// <summary>
+        /// Flashes the board from the file as runFlashBoard does, but to its end on this thread,
+        /// writing each progress report as it comes.
+        /// </summary>
+        private static void FlashBoard(string filePath)
+        {
+            using (var flashPort = SetupNewSerialPort())
+            {
+                var logBrimeRia = NewLogger();
+                var flashPipe = new BrimeRiaSerialPortPipe(logBrimeRia, flashPort, NewPipeSettings());
+                var handler = new FlashBoardHandler(logBrimeRia, flashPipe, new BasicRequestWriter<FlashBoardRequest>(logBrimeRia, flashPipe),
+                    new FlashBoardResponseReader(logBrimeRia, new BasicResponseParser(), flashPipe));
+                handler.ProcessInfoEvent += (sender, args) => displayHandler.WriteLine(args.Message);
+                displayHandler.DisplayAsText(handler.ProcessRequest(new FlashBoardRequest(filePath)));
+            }
+        }
+
+        private static BrimeRiaDebugLogger NewLogger()
+        {
+            return new BrimeRiaDebugLogger(LoggingLevels.Trace, (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message));
+        }
+
+        private static BrimeRiaPipeSettings NewPipeSettings()
+        {
+            return new BrimeRiaPipeSettings { ReadTimeout = 5000, WriteTimeout = 1000, LongReadTimeout = 10000, LongWriteTimeout = 10000 };
+        }
+
+        /// <summary>
         /// Both handlers call the host callbacks directly; if a callback is unset, the handler
         /// throws.
         /// </summary>
@@ -58,7 +219,7 @@ namespace Hardware.BrimeRiaSupport.TestConsole
         {
             object output = "";
 
-            BrimeRiaDebugLogger logBrimeRia = new BrimeRiaDebugLogger(LoggingLevels.Verbose, (level, message) =>
+            BrimeRiaDebugLogger logBrimeRia = new BrimeRiaDebugLogger(LoggingLevels.Trace, (level, message) =>
                         displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message));
             BasicResponseParser responseParser = new BasicResponseParser();
             BrimeRiaPipeSettings settings = new BrimeRiaPipeSettings();
@@ -269,11 +430,11 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                 "00000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000" +
                 "00000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000" +
                 "00000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000" +
-                "0000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
+                "000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
 
             // Reads the hex string two characters at a time, one byte per pair; for example
-            // "01042000" becomes the bytes 0x01, 0x04, 0x20, 0x00. An odd-length string would make
-            // the last Substring throw.
+            // "01042000" becomes the bytes 0x01, 0x04, 0x20, 0x00. The string holds an even number
+            // of digits, so the last pair is whole.
             var stuff = Enumerable.Range(0, hexString.Length)
                 .Where(x => x % 2 == 0)
                 .Select(x => Convert.ToByte(hexString.Substring(x, 2), 16))
@@ -322,7 +483,7 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                 settings.LongReadTimeout = 10000;
                 settings.LongWriteTimeout = 10000;
 
-                var _api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger((LoggingLevels.Verbose), (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
+                var _api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger((LoggingLevels.Trace), (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
                 // The expression is compiled on every call, so each command pays the compile cost
                 // again; the response is returned while the port is still inside the using block.
                 return apiCommand.Compile()(_api);
@@ -384,8 +545,8 @@ namespace Hardware.BrimeRiaSupport.TestConsole
             var commands = _commandParser.SupportedCommands();
             foreach (var command in commands)
             {
-                // Invalid is a parse result only, so it is left out of the menu.
-                if (command == ConsoleCommands.Invalid)
+                // None is a parse result only, so it is left out of the menu.
+                if (command == ConsoleCommands.None)
                     continue;
                 var primaryInputKeyword = _commandParser.GetPrimaryUserInput(command);
                 stringBuilder.AppendLine(String.Format(" {0} - {1}", primaryInputKeyword.PadRight(10, ' '), command));

@@ -11,6 +11,14 @@ namespace Hardware.BrimeRiaSupport.Helpers
     public static class EncodingExtensions
     {
         /// <summary>
+        /// Code page 437 is not built into .NET; it comes from the code pages provider.
+        /// </summary>
+        static EncodingExtensions()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
+        /// <summary>
         /// Converts the <see cref="byte[]" /> to an Extended Ascii (Code Page 437) equivalent <see cref="string" />.
         /// </summary>
         public static string ToExtendedAsciiString(this byte[] bytes, int count = 0)

@@ -11,6 +11,10 @@ namespace Brimeria.Contracts.Enums
         Universal = 1,   // Pseudo-differential
         I2C = 2,
         SPI = 3,
+        Analog = 4,
+        Digital = 5,
+        External1Wire = 6,
+        Internal = 7,
         
     }
 }

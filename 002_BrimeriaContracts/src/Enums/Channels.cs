@@ -11,5 +11,10 @@ namespace Brimeria.Contracts.Enums
         Digital1,
         Digital2,
         Digital3,
+        Ch1,
+        Ch2,
+        Ch3,
+        Ch4,
+        ChInternal,
     }
 }

@@ -62,14 +62,4 @@ namespace Brimeria.Contracts.Enums
         }
 
       
-
-        /// <summary>
-        /// VBias_Enabled follows implicitly as 1.
-        /// </summary>
-        public enum VBiasEnableValues
-        {
-            Undefined = -1,
-            VBias_Disabled = 0,
-            VBias_Enabled  // set by Ext
-        }
 }

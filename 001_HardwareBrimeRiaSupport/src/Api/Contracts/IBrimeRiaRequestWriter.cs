@@ -7,4 +7,9 @@ namespace Hardware.BrimeRiaSupport.Api.Contracts
     {
         void Write(IBrimeRiaRequest request);
     }
+
+    public interface IBrimeRiaRequestWriter<TRequest> : IBrimeRiaRequestWriter
+        where TRequest : IBrimeRiaRequest
+    {
+    }
 }

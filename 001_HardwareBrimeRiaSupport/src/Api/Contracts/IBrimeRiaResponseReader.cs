@@ -7,4 +7,9 @@ namespace Hardware.BrimeRiaSupport.Api.Contracts
         /// </summary>
         IBrimeRiaResponse Read(IBrimeRiaRequest request = null);
     }
+
+    public interface IBrimeRiaResponseReader<TResponse> : IBrimeRiaResponseReader
+        where TResponse : IBrimeRiaResponse
+    {
+    }
 }

@@ -13,10 +13,10 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.Attributes
 
         #region Members
         /// <summary>
-        /// Both channel bounds default to NONE until set on the attribute usage.
+        /// Both channel bounds default to Undefined until set on the attribute usage.
         /// </summary>
-        public Channels FromChannel { get; set; } = Channels.NONE;
-        public Channels ToChannel { get; set; } = Channels.NONE;
+        public Channels FromChannel { get; set; } = Channels.Undefined;
+        public Channels ToChannel { get; set; } = Channels.Undefined;
         #endregion Members
     }
 }

@@ -18,7 +18,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
 
             IBrimeRiaResponse deviceInfoResponse;
 
-            if (response.StatusResponse.StatusCode == BrimeRiaStatusCodes.OK)
+            if (response.StatusResponse.StatusCode == BrimeRiaStatusCodes.NO_ERROR)
             {
                 //    CODE:A_11:SCB32:F2.1:
                 List<string> segments = Parser.ParseSegments(response.Packets[0].Payload);

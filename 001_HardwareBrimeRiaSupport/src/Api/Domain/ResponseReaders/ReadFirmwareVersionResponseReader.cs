@@ -20,7 +20,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
 
             // Only an OK status carries a payload with the name, firmware and hardware segments;
             // parsing them on other statuses would fail.
-            if (response.StatusResponse.StatusCode == BrimeRiaStatusCodes.OK)
+            if (response.StatusResponse.StatusCode == BrimeRiaStatusCodes.NO_ERROR)
             {
                 //    CODE:A_11:SCB32:F2.1:
                 List<string> segments = Parser.ParseSegments(response.Packets[0].Payload);

@@ -18,7 +18,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
 
             IBrimeRiaResponse readSensorsResponse;
 
-            if (response.StatusResponse.StatusCode == BrimeRiaStatusCodes.OK)
+            if (response.StatusResponse.StatusCode == BrimeRiaStatusCodes.NO_ERROR)
             {
                 //    CODE:U:03:USDDLLDLDIAD
                 var sensors = Parser.ParseSegments(response.Packets[0].Payload);

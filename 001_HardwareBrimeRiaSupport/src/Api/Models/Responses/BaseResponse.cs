@@ -27,7 +27,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Responses
         /// The parameterless form builds a status from byte 0, so StatusResponse is not null unless
         /// a caller later sets it to null.
         /// </summary>
-        public BaseResponse() : this(new BrimeriaStatusResponse(0))
+        public BaseResponse() : this(new BrimeriaStatusResponse((byte)0))
         {
         }
 

@@ -1,0 +1,48 @@
+using System.IO;
+using Hardware.BrimeRiaSupport.TestConsole;
+using Xunit;
+
+namespace BrimeRia.Tests
+{
+    public class ConsoleTests
+    {
+        [Theory]
+        [InlineData("q", "Exit")]
+        [InlineData("  EXIT ", "Exit")]
+        [InlineData("Rss2", "ReadStreamMine")]
+        [InlineData("flash", "RunFlashLed")]
+        [InlineData("nonsense", "None")]
+        [InlineData(null, "None")]
+        public void ParserMapsAliasesIgnoringCaseAndPadding(string input, string expected)
+        {
+            Assert.Equal(expected, new CommandParser().Parse(input).ToString());
+        }
+
+        [Fact]
+        public void MainRunsAScriptIntoTheOutputFile()
+        {
+            var output = Script.Run("sp /tmp/no-board-here", "bogus", "ri", "q");
+
+            Assert.Contains("Port changed", output);
+            Assert.Contains(" Port:      /tmp/no-board-here", output);
+            Assert.Contains("That is not a command.", output);
+            Assert.Contains("Access to the port '/tmp/no-board-here' is denied.", output);
+            Assert.Contains("Running Command: Exit", output);
+        }
+    }
+
+    /// <summary>
+    /// Runs the console program on a script file and returns what it wrote to its output file.
+    /// </summary>
+    internal static class Script
+    {
+        public static string Run(params string[] lines)
+        {
+            var script = Path.GetTempFileName();
+            var output = Path.GetTempFileName();
+            File.WriteAllLines(script, lines);
+            Startup.Main(new[] { script, output });
+            return File.ReadAllText(output);
+        }
+    }
+}
