@@ -110,6 +110,21 @@ namespace Hardware.BrimeRiaSupport
             RefreshAttachedState(false);
         }
 
+        /// <summary>
+        /// Creates a controller on a new port set up as the console program sets up its ports (code
+        /// page 437, one stop bit), with the port name as its hardware ID.
+        /// </summary>
+        public static BrimeRiaController Create(string portName, ITransactionBroker broker, SerialPortConfiguration settings)
+        {
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
+            var port = new SerialPort(portName, settings.BaudRate, settings.Parity)
+            {
+                Encoding = System.Text.Encoding.GetEncoding(437),
+                StopBits = StopBits.One,
+            };
+            return new BrimeRiaController(port, portName, broker, settings);
+        }
+
         ~BrimeRiaController()
         {
             // Finalizer path: disposing is false, so the port is not closed here, but the fields
