@@ -52,25 +52,13 @@ namespace AnalogDevices.Csa.Hardware
     }
 
     /// <summary>
-    /// Knows which handlers a controller offers.
+    /// Knows which handlers a controller offers; the host asks it for them, which nothing here does.
     /// </summary>
     public class ProtocolHandlerManager : IProtocolHandlerManager
     {
         public ProtocolHandlerManager(IController controller, string contextName, ITransactionBroker broker, string[] supportedHandlers)
         {
-            this.Controller = controller;
-            this.ContextName = contextName;
-            this.Broker = broker;
-            this.SupportedHandlers = supportedHandlers;
         }
-
-        public IController Controller { get; }
-
-        public string ContextName { get; }
-
-        public ITransactionBroker Broker { get; }
-
-        public string[] SupportedHandlers { get; }
     }
 
     /// <summary>
