@@ -138,6 +138,17 @@ namespace BrimeRia.Tests
         }
 
         [Fact]
+        public void ReadSensorsOnAnErrorStatusCarriesTheStatus()
+        {
+            var reader = new ReadSensorsResponseReader(new BrimeRiaBasicLogger(LoggingLevels.None, null), new BasicResponseParser(), new FramePipe(SimulatedBoard.Frame('e', 0x88, 0, new byte[0])));
+
+            var response = Assert.IsType<ReadSensorsResponse>(reader.Read());
+
+            Assert.Equal(new BrimeriaStatusResponse(0x88).StatusCode, response.StatusResponse.StatusCode);
+            Assert.NotEqual(BrimeRiaStatusCodes.NO_ERROR, response.StatusResponse.StatusCode);
+        }
+
+        [Fact]
         public void SampleReadingMapsHardwareChannelsAndRejectsUnknownOnes()
         {
             var reading = new SampleReading(3, 1.5f);

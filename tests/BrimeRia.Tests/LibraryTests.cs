@@ -124,15 +124,29 @@ namespace BrimeRia.Tests
         [Fact]
         public void BulkConfigureConfiguresTheBoard()
         {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            var port = new SerialPort(this.fixture.Board.LinkPath) { Encoding = Encoding.GetEncoding(437) };
-            var settings = new BrimeRiaPipeSettings { ReadTimeout = 2000, WriteTimeout = 1000 };
-            var api = (BrimeRiaApiProvider)BrimeRiaApiFactory.Create(new BrimeRiaBasicLogger(LoggingLevels.None, null), port, settings);
-
-            var response = api.BulkConfigure(new ConfigureRequest(new byte[300]));
+            var response = this.CreateApi().BulkConfigure(new ConfigureRequest(new byte[300]));
 
             Assert.Equal("c", response.Packets.Single().CommandCode);
             Assert.Contains("received c, index 0, 53 payload bytes", this.fixture.Received);
+        }
+
+        [Fact]
+        public void ConfigureOfTwoFullPacketsEndsOnIndexZero()
+        {
+            this.fixture.Received.Clear();
+
+            var response = this.CreateApi().Configure(new ConfigureRequest(new byte[494]));
+
+            Assert.Equal("c", response.Packets.Single().CommandCode);
+            Assert.Equal(new[] { "received c, index 1, 247 payload bytes", "received c, index 0, 247 payload bytes" }, this.fixture.Received);
+        }
+
+        private BrimeRiaApiProvider CreateApi()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            var port = new SerialPort(this.fixture.Board.LinkPath) { Encoding = Encoding.GetEncoding(437) };
+            var settings = new BrimeRiaPipeSettings { ReadTimeout = 2000, WriteTimeout = 1000 };
+            return (BrimeRiaApiProvider)BrimeRiaApiFactory.Create(new BrimeRiaBasicLogger(LoggingLevels.None, null), port, settings);
         }
 
         [Fact]

@@ -78,9 +78,9 @@ namespace Hardware.BrimeRiaSupport.Api.Domain
                 var dataLengthCountByte = (byte)(coreOverhead + (bytesToWrite < payloadMaxLength ? bytesToWrite : payloadMaxLength));
                 // Only the first byte of the code is sent; an empty code throws here.
                 var commandCode = request.Code.ToExtendedAsciiBytes().First();
-                // Taken from the bytes still unsent before this packet, so it counts down: a
-                // payload of 2.5 times the cap gives indexes 2, 1, 0.
-                var packetIndex = (byte)(bytesToWrite / payloadMaxLength);
+                // Counts the packets still to come after this one, so it ends on 0: a payload of
+                // 2.5 times the cap gives indexes 2, 1, 0, and of exactly twice the cap 1, 0.
+                var packetIndex = (byte)(bytesToWrite == 0 ? 0 : (bytesToWrite - 1) / payloadMaxLength);
                 // Set to 0 for every packet of the request.
                 var packetCountByte = (byte)0x00;
 

@@ -28,9 +28,8 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
             }
             else
             {
-                // On a non-OK status this returns a device info response rather than a sensors
-                // response.
-                readSensorsResponse = new DeviceInfoResponse(response.StatusResponse);
+                // On a non-OK status the sensors response carries only the board's status.
+                readSensorsResponse = new ReadSensorsResponse(response.StatusResponse);
             }
 
             Logger.Debug("Response deserialized.");
