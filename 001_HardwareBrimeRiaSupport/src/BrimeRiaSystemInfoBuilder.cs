@@ -63,9 +63,10 @@ namespace Hardware.BrimeRiaSupport
 
             // Fails with a default BrimeRia hardware exception when the repository has no
             // component whose ID ends in NucleoControllerBoard (case-insensitive).
-            if (builder.repo.ComponentInfoCollection.FirstOrDefault(c => c.ComponentId.EndsWith("NucleoControllerBoard", StringComparison.OrdinalIgnoreCase)) == null)
+            var baseboardInfo = builder.repo.ComponentInfoCollection.FirstOrDefault(c => c.ComponentId.EndsWith("NucleoControllerBoard", StringComparison.OrdinalIgnoreCase));
+            if (baseboardInfo == null)
                 throw new Exception<HardwareExceptionArgs>(new BrimeRiaHardwareExceptionArgs());
-            var baseboard = builder.repo.GetComponent("NucleoControllerBoard");
+            var baseboard = builder.repo.GetComponent(baseboardInfo.ComponentId);
             components.Add(baseboard);
             return info;
         }

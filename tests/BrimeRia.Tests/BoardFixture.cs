@@ -49,23 +49,41 @@ namespace BrimeRia.Tests
     internal sealed class FramePipe : IBrimeRiaPipe
     {
         private readonly ConcurrentQueue<byte[]> frames;
+        private int reading;
 
         public FramePipe(params byte[][] frames)
         {
             this.frames = new ConcurrentQueue<byte[]>(frames);
         }
 
-        public SerialPort Port => null;
+        /// <summary>
+        /// Gets or sets how long each read takes, in milliseconds.
+        /// </summary>
+        public int ReadDelay { get; set; }
+
+        /// <summary>
+        /// Gets whether a request was written while a read was under way.
+        /// </summary>
+        public bool WroteDuringRead { get; private set; }
+
+        public SerialPort Port { get; } = new SerialPort { ReadTimeout = 100 };
 
         public BrimeRiaPipeSettings Settings => null;
 
         public void Write(IBrimeRiaRequest request)
         {
+            this.WroteDuringRead |= this.reading > 0;
         }
 
         public byte[] Read(int count) => throw new NotSupportedException();
 
-        public byte[] ReadTo(byte[] value) => this.frames.TryDequeue(out var frame) ? frame : throw new TimeoutException();
+        public byte[] ReadTo(byte[] value)
+        {
+            Interlocked.Increment(ref this.reading);
+            Thread.Sleep(this.ReadDelay);
+            Interlocked.Decrement(ref this.reading);
+            return this.frames.TryDequeue(out var frame) ? frame : throw new TimeoutException();
+        }
 
         public void TryOpen(bool useLongTimeout = false)
         {

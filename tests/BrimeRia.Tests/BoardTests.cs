@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using BrimeRiaBoard;
 using Brimeria.Contracts.Enums;
 using Hardware.BrimeRiaSupport.Api.Contracts;
@@ -92,6 +93,12 @@ namespace BrimeRia.Tests
             var response = output.Substring(output.IndexOf("Object: FlashBoardResponse", StringComparison.Ordinal));
             Assert.Contains("Status:NO_ERROR", response);
             Assert.Equal("lttpr", string.Concat(this.fixture.Received.Select(r => r["received ".Length])));
+
+            this.fixture.Received.Clear();
+            File.WriteAllText(flashFile, "[{\"_cmd\":\"CMD_MASS_ERASE\",\"_header\":\"AQID\"},{\"_cmd\":\"CMD_WRITE\",\"_header\":\"BAUG\",\"_payload\":\"@@@\"}]");
+            output = this.Run("rfb " + flashFile);
+            Assert.Contains("Status:ERROR_UNDEFINED", output.Substring(output.IndexOf("Object: FlashBoardResponse", StringComparison.Ordinal)));
+            Assert.Empty(this.fixture.Received);
         }
 
         [Fact]
@@ -134,6 +141,21 @@ namespace BrimeRia.Tests
 
             var response = reader.Read();
 
+            Assert.Equal("h", Assert.Single(response.Packets).CommandCode);
+        }
+
+        [Fact]
+        public void StopStreamHaltsOnlyAfterTheReaderFinishedItsRead()
+        {
+            var halt = SimulatedBoard.Frame('h', 0, 0, new byte[0]);
+            var pipe = new FramePipe(SimulatedBoard.Frame('s', 0, 0, new byte[] { 0, 0, 0, 128, 63 }), halt, halt) { ReadDelay = 500 };
+            var reader = new DataStreamReader(new BrimeRiaBasicLogger(LoggingLevels.None, null), new BasicResponseParser(), pipe);
+            reader.GetStream();
+            Thread.Sleep(100);
+
+            var response = reader.StopStream();
+
+            Assert.False(pipe.WroteDuringRead);
             Assert.Equal("h", Assert.Single(response.Packets).CommandCode);
         }
 

@@ -4,6 +4,7 @@ using System.Threading;
 using AnalogDevices.Csa.Evaluation;
 using AnalogDevices.Csa.Hardware.Settings;
 using AnalogDevices.Csa.Transactions;
+using BrimeRiaBoard;
 using Hardware.BrimeRiaSupport;
 using Hardware.BrimeRiaSupport.Api.Contracts;
 using Hardware.BrimeRiaSupport.Api.Models.Requests;
@@ -39,7 +40,7 @@ namespace BrimeRia.Tests
                 Assert.Single(controller.SystemInfo.Connections);
                 Assert.Equal("BrimeRia ProSwift", controller.GetDeviceInfo().Name);
                 Assert.Equal("R3.01", controller.GetFirmwareVersion().BoardFirmwareVersion);
-                Assert.Equal("PT100", Assert.Single(controller.ReadSensors().Sensors));
+                Assert.Equal(SimulatedBoard.ConnectedSensors.Split(','), controller.ReadSensors().Sensors);
                 Assert.Equal("f", controller.FlashLed().Packets.Single().CommandCode);
                 Assert.Equal("r", controller.Reset().Packets.Single().CommandCode);
                 Assert.Equal("c", controller.Configure(new ConfigureRequest(new byte[] { 1, 2 })).Packets.Single().CommandCode);
@@ -106,6 +107,7 @@ namespace BrimeRia.Tests
             controller.RefreshSystemInfo();
             Assert.Equal(1, raised);
             Assert.Equal("LabNucleoControllerBoard", controller.ControllerComponentInfo.ComponentId);
+            Assert.Equal("LabNucleoControllerBoard", Assert.Single(BrimeRiaSystemInfoBuilder.BuildSystemInfo().Components).Info.ComponentId);
             controller.Dispose();
         }
     }

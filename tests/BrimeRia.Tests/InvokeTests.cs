@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Dynamic;
+using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
 using Hardware.BrimeRiaSupport.Api.Models.Responses;
@@ -40,10 +41,19 @@ namespace BrimeRia.Tests
         public async Task InvokeRunsADeviceCall()
         {
             Assert.Equal("Port changed", await this.SetSerialPort());
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                var response = Assert.IsType<DeviceInfoResponse>(await Invoke("deviceInfo"));
 
-            var response = Assert.IsType<DeviceInfoResponse>(await Invoke("deviceInfo"));
-
-            Assert.Equal("BrimeRia ProSwift", response.Name);
+                Assert.Equal("BrimeRia ProSwift", response.Name);
+                Assert.Equal(1.2f, response.BatteryVoltage);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

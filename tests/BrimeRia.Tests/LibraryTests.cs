@@ -3,11 +3,14 @@ using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
+using System.Threading;
+using BrimeRiaBoard;
 using Brimeria.Contracts;
 using Brimeria.Contracts.Enums;
 using Hardware.BrimeRiaSupport.Api.Contracts;
 using Hardware.BrimeRiaSupport.Api.Domain;
 using Hardware.BrimeRiaSupport.Api.Domain.Attributes;
+using Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders;
 using Hardware.BrimeRiaSupport.Api.Factories;
 using Hardware.BrimeRiaSupport.Api.Models;
 using Hardware.BrimeRiaSupport.Api.Models.Requests;
@@ -143,21 +146,70 @@ namespace BrimeRia.Tests
 
         private BrimeRiaApiProvider CreateApi()
         {
+            return (BrimeRiaApiProvider)BrimeRiaApiFactory.Create(Logger, this.NewPort(), Settings);
+        }
+
+        private static readonly BrimeRiaBasicLogger Logger = new BrimeRiaBasicLogger(LoggingLevels.None, null);
+
+        private static readonly BrimeRiaPipeSettings Settings = new BrimeRiaPipeSettings { ReadTimeout = 2000, WriteTimeout = 1000 };
+
+        private SerialPort NewPort()
+        {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            var port = new SerialPort(this.fixture.Board.LinkPath) { Encoding = Encoding.GetEncoding(437) };
-            var settings = new BrimeRiaPipeSettings { ReadTimeout = 2000, WriteTimeout = 1000 };
-            return (BrimeRiaApiProvider)BrimeRiaApiFactory.Create(new BrimeRiaBasicLogger(LoggingLevels.None, null), port, settings);
+            return new SerialPort(this.fixture.Board.LinkPath) { Encoding = Encoding.GetEncoding(437) };
+        }
+
+        [Fact]
+        public void PipeReadWaitsForTheWholeCount()
+        {
+            var frameLength = SimulatedBoard.Frame('s', 0, 0, new byte[5 * SimulatedBoard.ChannelIds.Length]).Length;
+            var pipe = new BrimeRiaSerialPortPipe(Logger, this.NewPort(), Settings);
+            pipe.TryOpen();
+            pipe.Write(new DataStreamRequest());
+            pipe.ReadTo(new[] { BrimeriaDataPackageConfiguration.DataTerminationValue });
+
+            var bytes = pipe.Read(2 * frameLength);
+            pipe.TryClose();
+            this.CreateApi().HaltDataStream();
+
+            Assert.Equal((byte)'s', COBEncoder.DecodeCOB(bytes.Skip(frameLength).ToArray())[2]);
+        }
+
+        [Fact]
+        public void PausedStreamDeliversNothingUntilResumed()
+        {
+            this.CreateApi().DataStream(new DataStreamRequest());
+            var samples = 0;
+            var reader = new DataStreamReader(Logger, new BasicResponseParser(), new BrimeRiaSerialPortPipe(Logger, this.NewPort(), Settings));
+            reader.NotifyDataEvent += (source, response) => Interlocked.Increment(ref samples);
+            reader.GetStream();
+            Thread.Sleep(500);
+
+            reader.pauseCapture();
+            Thread.Sleep(300);
+            var paused = Volatile.Read(ref samples);
+            Thread.Sleep(500);
+            Assert.Equal(paused, Volatile.Read(ref samples));
+
+            reader.resumeCapture();
+            Thread.Sleep(500);
+            Assert.True(Volatile.Read(ref samples) > paused);
+            Assert.Equal("h", reader.StopStream().Packets.Last().CommandCode);
         }
 
         [Fact]
         public void BulkConfigureStatusIsTheFirstFailedAttempts()
         {
             var response = new BulkConfigureResponse(new BrimeriaStatusResponse(BrimeRiaStatusCodes.ERROR_UNDEFINED));
-            Assert.Equal(BrimeRiaStatusCodes.NO_ERROR, response.StatusResponse.StatusCode);
+            Assert.Equal(BrimeRiaStatusCodes.ERROR_UNDEFINED, response.StatusResponse.StatusCode);
 
             foreach (var code in new[] { BrimeRiaStatusCodes.NO_ERROR, BrimeRiaStatusCodes.SET_CONFIG_FAILED, BrimeRiaStatusCodes.CRC_CHECK_FAILED })
             {
                 response.ConfigureAttempts.Add(new ConfigureAttemptResponse(new ConfigureRequest(new byte[1]), new BasicResponse(new BrimeriaStatusResponse(code))));
+                if (code == BrimeRiaStatusCodes.NO_ERROR)
+                {
+                    Assert.Equal(BrimeRiaStatusCodes.ERROR_UNDEFINED, response.StatusResponse.StatusCode);
+                }
             }
 
             Assert.Equal(BrimeRiaStatusCodes.SET_CONFIG_FAILED, response.StatusResponse.StatusCode);

@@ -69,7 +69,7 @@ namespace Hardware.BrimeRiaSupport.Helpers
         public static void IfArg<T>(Expression<Func<T>> arg, Func<T, bool> throwIfTrue, string message = null, params object[] args)
         {
             ApplyFormat(ref message, args);
-            If(arg, throwIfTrue, argName => { throw new ArgumentException(message, argName); });
+            If(arg, throwIfTrue, argName => { throw new ArgumentException(message, argName); }, false);
         }
 
 
@@ -79,11 +79,11 @@ namespace Hardware.BrimeRiaSupport.Helpers
             If(arg, throwIfTrue, argName => { throw new ArgumentNullException(argName); });
         }
 
-        private static void If<T>(Expression<Func<T>> arg, Func<T, bool> throwIfTrue, Action<string> throwException)
+        private static void If<T>(Expression<Func<T>> arg, Func<T, bool> throwIfTrue, Action<string> throwException, bool nullCheck = true)
         {
             // The name is resolved before the value is evaluated, so a malformed expression throws
             // before any check runs.
-            var name = GetVariableName(arg);
+            var name = GetVariableName(arg, nullCheck);
             // The expression is compiled on every call, which costs far more than a direct null
             // test.
             var value = arg.Compile().Invoke();
@@ -102,7 +102,7 @@ namespace Hardware.BrimeRiaSupport.Helpers
                 message = string.Format(message, args);
         }
 
-        private static string GetVariableName<T>(Expression<Func<T>> exp)
+        private static string GetVariableName<T>(Expression<Func<T>> exp, bool nullCheck)
         {
             if (exp == null)
                 throw new ArgumentNullException(nameof(exp), "There is no expression with which to test the object's value.");
@@ -117,9 +117,9 @@ namespace Hardware.BrimeRiaSupport.Helpers
             var brimeriaName = body.Member.Name;
 
             var type = typeof(T);
-            // A non-nullable value type is rejected because the null check on it would never be
-            // true.
-            if (type.IsValueType && Nullable.GetUnderlyingType(type) == null)
+            // For a null check, a non-nullable value type is rejected because the check on it would
+            // never be true.
+            if (nullCheck && type.IsValueType && Nullable.GetUnderlyingType(type) == null)
                 throw new ArgumentException($"[{brimeriaName}] is not nullable.", brimeriaName);
 
             return brimeriaName;

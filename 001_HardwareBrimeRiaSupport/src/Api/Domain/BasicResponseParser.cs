@@ -2,6 +2,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using Hardware.BrimeRiaSupport.Api.Contracts;
     using Hardware.BrimeRiaSupport.Helpers;
 
@@ -36,11 +37,11 @@ namespace Hardware.BrimeRiaSupport.Api.Domain
 
         public virtual float ParseFloat(string floatValue)
         {
-            // Null or whitespace input throws before parsing. TryParse uses the current culture's
-            // decimal separator, so a text such as "3.7" can fail under some cultures.
+            // Null or whitespace input throws before parsing. The board sends a dot as the decimal
+            // separator, whatever the host's culture.
             Throw.IfArgNullOrWhitespace(() => floatValue);
 
-            if (!float.TryParse(floatValue, out float voltage))
+            if (!float.TryParse(floatValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out float voltage))
             {
                 Throw.A<FormatException>($"Unable to deserialize value [{floatValue}] as a floating point voltage.");
             }

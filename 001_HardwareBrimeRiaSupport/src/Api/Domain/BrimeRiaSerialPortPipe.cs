@@ -153,8 +153,12 @@ namespace Hardware.BrimeRiaSupport.Api.Domain
             this.Logger.Trace("Reading [{1}] bytes from serial port [{0}]...", this.Port.PortName, count);
             var readBytes = new byte[count];
 
-            // Blocks up to the port's ReadTimeout; a timeout throws TimeoutException.
-            this.Port.Read(readBytes, 0, count);
+            // Reads until count bytes have come, each read blocking up to the port's ReadTimeout; a
+            // timeout throws TimeoutException.
+            for (int read = 0; read < count;)
+            {
+                read += this.Port.Read(readBytes, read, count - read);
+            }
 
             return readBytes;
         }

@@ -67,8 +67,8 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.RequestHandlers
                 // the catch.
                 var flashBinaryFile = request as FlashBoardRequest;
                 string jsonFile = File.ReadAllText(flashBinaryFile.FilePath);
-                // Deserialization errors are marked handled, so malformed entries are skipped
-                // instead of failing the whole file.
+                // A deserialization error is logged and fails the whole file, so no step of a
+                // malformed file is flashed.
                 var jsonSettings = new JsonSerializerSettings
                 {
                     Error = HandleDeserializationError
@@ -159,12 +159,12 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.RequestHandlers
         }
 
         /// <summary>
-        /// Swallows every JSON error; the message is read but not used.
+        /// Logs each JSON error and leaves it unhandled, so deserialization throws.
         /// </summary>
         void HandleDeserializationError(object sender, Newtonsoft.Json.Serialization.ErrorEventArgs errorArgs)
         {
             var currentError = errorArgs.ErrorContext.Error.Message;
-            errorArgs.ErrorContext.Handled = true;
+            Logger.Error("Flash file entry could not be read: {0}", currentError);
         }
 
         /// <summary>

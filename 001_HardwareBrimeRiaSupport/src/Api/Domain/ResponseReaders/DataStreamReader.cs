@@ -25,6 +25,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
 
         private Thread readStream;
         public bool streaming = false;
+        private readonly ManualResetEventSlim captureRunning = new ManualResetEventSlim(true);
 
         public object UseLongTimeout { get; private set; }
 
@@ -83,14 +84,18 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
             }
         }
 
+        /// <summary>
+        /// The reader thread finishes the read it is in, then waits until resumeCapture or
+        /// StopStream.
+        /// </summary>
         public void pauseCapture()
         {
-            if (readStream.ThreadState == ThreadState.Running) readStream.Suspend();
+            captureRunning.Reset();
         }
 
         public void resumeCapture()
         {
-            if (readStream.ThreadState == ThreadState.Suspended) readStream.Resume();
+            captureRunning.Set();
         }
 
         public IBrimeRiaResponse StopStream()
@@ -98,9 +103,10 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
             if (streaming != false)
             {
                 streaming = false;
-                // Waits at most one port read timeout for the reader thread; the halt request is
-                // sent even if it has not finished.
-                readStream.Join(Pipe.Port.ReadTimeout);
+                captureRunning.Set();
+                // Waits for the reader thread to finish its read and its own halt, so the halt
+                // below does not share the pipe with it.
+                readStream.Join();
             }
             IBrimeRiaRequest hdsr = new HaltDataStreamRequest();
             IBrimeRiaResponse response = new HaltDataStreamRequestHandler(Logger, Pipe, new BasicRequestWriter<HaltDataStreamRequest>(Logger, Pipe),
@@ -159,6 +165,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
                     OnNotifyErrorEvent("STREAMING_STOPPED");
                     streaming = false;
                 }
+                captureRunning.Wait();
             }
             // After the loop ends the pipe is closed and a halt request is sent, so the device
             // stops streaming even when the loop ended on an error.

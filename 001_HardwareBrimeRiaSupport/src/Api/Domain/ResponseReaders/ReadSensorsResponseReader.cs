@@ -22,9 +22,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
             {
                 //    CODE:U:03:USDDLLDLDIAD
                 var sensors = Parser.ParseSegments(response.Packets[0].Payload);
-                // Only the first segment is kept, as a single-entry sensor list.
-                string deviceName = sensors[0];
-                readSensorsResponse = new ReadSensorsResponse(new List<string>() { deviceName });
+                readSensorsResponse = new ReadSensorsResponse(sensors);
             }
             else
             {

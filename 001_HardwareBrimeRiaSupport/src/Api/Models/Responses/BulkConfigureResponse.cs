@@ -22,7 +22,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Responses
         /// </param>
         public BulkConfigureResponse(BrimeriaStatusResponse statusResponse):base(statusResponse)
         {
-            // Starts empty, which the StatusResponse getter reports as NO_ERROR.
+            // Starts empty, so the StatusResponse getter reports the status given here.
             ConfigureAttempts = new List<ConfigureAttemptResponse>();
         }
 
@@ -39,21 +39,21 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Responses
         {
             get
             {
-                // No attempts (null or empty) counts as success, not as a missing status.
+                // No attempts (null or empty) reports the status the response was built with.
                 if (ConfigureAttempts == null || ConfigureAttempts.Count < 1)
                 {
-                    return new BrimeriaStatusResponse(BrimeRiaStatusCodes.NO_ERROR);
+                    return base.StatusResponse;
                 }
 
                 // When no attempt has failed, this falls back to a default status, and the check
-                // below maps that to NO_ERROR.
+                // below maps that to the status the response was built with.
                 BrimeriaStatusResponse bulkConfigureStatus =
                     GetFailedConfigureAttempt()?.Response.StatusResponse ?? new BrimeriaStatusResponse();
 
                 if(bulkConfigureStatus.StatusCode != BrimeRiaStatusCodes.NO_ERROR)
                     return bulkConfigureStatus;
 
-                return new BrimeriaStatusResponse(BrimeRiaStatusCodes.NO_ERROR);
+                return base.StatusResponse;
             }
         }
 
