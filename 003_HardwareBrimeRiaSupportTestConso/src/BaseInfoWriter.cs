@@ -107,9 +107,10 @@ namespace Hardware.BrimeRiaSupport.TestConsole
             var maxPropWidth = 0;
             var properties = new List<PropertyInfo>();
 
+            // Indexers, such as a dictionary's, take arguments and are left out.
             foreach (var pi in wt.GetProperties())
             {
-                if (pi.CanRead)
+                if (pi.CanRead && pi.GetIndexParameters().Length == 0)
                 {
                     properties.Add(pi);
                     if (pi.Name.Length > maxPropWidth)

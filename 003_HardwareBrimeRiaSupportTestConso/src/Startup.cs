@@ -198,8 +198,8 @@ namespace Hardware.BrimeRiaSupport.TestConsole
         }
 
         /// <summary>
-        /// Both handlers call the host callbacks directly; if a callback is unset, the handler
-        /// throws.
+        /// Both handlers call the host callbacks directly. The data handler throws if its callback
+        /// is unset; an error with no error callback set is not reported.
         /// </summary>
         public static void captureData(object readStream , IBrimeRiaResponse response )
         {
@@ -207,7 +207,7 @@ namespace Hardware.BrimeRiaSupport.TestConsole
         }
         public static void captureErrorInStreaming(object readStream, string errMsg)
         {
-            notifyCOMError(errMsg);
+            notifyCOMError?.Invoke(errMsg);
         }
 
         /// <summary>
@@ -309,9 +309,9 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                         string filePath = input.filePath;
 
                         // The flash runs on Task.Run and is not awaited. "done" comes back
-                        // straight away and the port can be disposed while flashing is still going
-                        // on; progress reaches the host only through flashingInfoCallback.
-                        using (var flashPort = SetupNewSerialPort())
+                        // straight away and the port is disposed once flashing ends; progress
+                        // reaches the host only through flashingInfoCallback.
+                        var flashPort = SetupNewSerialPort();
                         {
                             var flashPipe = new BrimeRiaSerialPortPipe(logBrimeRia, flashPort, settings);
 
@@ -328,13 +328,13 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                                     return notifyFlashStatus(args);
                                 });
                             };
-                            var task = Task.Run(() => handler.ProcessRequest(new FlashBoardRequest(filePath)));
+                            var task = Task.Run(() => handler.ProcessRequest(new FlashBoardRequest(filePath))).ContinueWith(t => flashPort.Dispose());
                             output = "done";
                             break;
                         }
                     // The error callback is stored here, so COM errors can only be reported once
-                    // setSerialPort has been called. Until then notifyCOMError is null and the
-                    // IOException handler would throw.
+                    // setSerialPort has been called. Until then notifyCOMError is null and an
+                    // IOException is only returned as text.
                     case "setSerialPort":
                         notifyCOMError = (Func<object, Task<object>>)input.notifyCOMError;
                         output = SetSerialPort(input.input as string);
@@ -363,7 +363,7 @@ namespace Hardware.BrimeRiaSupport.TestConsole
             }
             catch (System.IO.IOException e)
             {
-                notifyCOMError(e.ToString());
+                notifyCOMError?.Invoke(e.ToString());
                 output = e.ToString();
             }
             catch (Exception e)

@@ -1,4 +1,5 @@
 using System.IO;
+using Brimeria.Contracts;
 using Hardware.BrimeRiaSupport.TestConsole;
 using Xunit;
 
@@ -28,6 +29,20 @@ namespace BrimeRia.Tests
             Assert.Contains("That is not a command.", output);
             Assert.Contains("Access to the port '/tmp/no-board-here' is denied.", output);
             Assert.Contains("Running Command: Exit", output);
+        }
+
+        [Fact]
+        public void DumpOfAnObjectWithADictionaryShowsItsProperties()
+        {
+            var path = Path.GetTempFileName();
+            using (var writer = new FileInfoWriter(path))
+            {
+                writer.DisplayAsText(new SensorDataDto { IsVBiasEnabled = true });
+            }
+
+            var output = File.ReadAllText(path);
+            Assert.Contains("+ Properties", output);
+            Assert.Contains("+ IsVBiasEnabled      : True", output);
         }
     }
 

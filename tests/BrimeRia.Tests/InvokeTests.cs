@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Globalization;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using BrimeRiaBoard;
 using Hardware.BrimeRiaSupport.Api.Models.Responses;
 using Hardware.BrimeRiaSupport.TestConsole;
 using Xunit;
@@ -78,6 +80,27 @@ namespace BrimeRia.Tests
 
                 Assert.Equal("h", halt.Packets[0].CommandCode);
                 Assert.Equal(7, samples[0].Readings.Count);
+            }
+        }
+
+        [Fact]
+        public async Task StreamFromABoardThatGoesAwayEndsWithNoErrorCallbackSet()
+        {
+            var board = new SimulatedBoard(Path.Combine(Path.GetTempPath(), "ttyBrimeRia-" + Guid.NewGuid().ToString("N")));
+            board.Start();
+            await Invoke("setSerialPort", ("input", board.LinkPath), ("notifyCOMError", null));
+            using (var arrived = new ManualResetEventSlim())
+            {
+                Func<object, Task<object>> notifyStreamData = sample =>
+                {
+                    arrived.Set();
+                    return Task.FromResult<object>(null);
+                };
+                await Invoke("streamData", ("notifyStreamData", notifyStreamData));
+                Assert.True(arrived.Wait(TimeSpan.FromSeconds(10)));
+                board.Stop();
+
+                Assert.Contains("is denied", Assert.IsType<string>(await Invoke("haltDataStream")));
             }
         }
     }

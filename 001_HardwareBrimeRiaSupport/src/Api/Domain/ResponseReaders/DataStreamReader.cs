@@ -168,9 +168,17 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
                 captureRunning.Wait();
             }
             // After the loop ends the pipe is closed and a halt request is sent, so the device
-            // stops streaming even when the loop ended on an error.
+            // stops streaming even when the loop ended on an error. A halt that fails, as when the
+            // device is gone, is logged.
             closePipe();
-            StopStream();
+            try
+            {
+                StopStream();
+            }
+            catch (Exception exc)
+            {
+                Logger.Error(exc, "Error on DataStreamReader");
+            }
         }
 
         /// <summary>
