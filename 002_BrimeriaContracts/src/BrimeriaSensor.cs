@@ -20,7 +20,7 @@ namespace Brimeria.Contracts
         [AllowUndefined] public SensorConfigs Config { get; set; }
         [AllowUndefined] public SensorDetails Details { get; set; }
 
-        public double SensorSettlingTimeSeconds { get; set; } = 0.0005f;
+        public double SensorSettlingTimeSeconds { get; set; } = 0.0005;
 
         /// <summary>
         /// Explicitly Undefined, while SensorType and LookupTableOption start at 0.

@@ -25,7 +25,7 @@ namespace Brimeria.Contracts
         /// Time Delay: Used to minimize turn on transient errors when 
         /// the ADC has its reference bypassed between conversions.
         /// </summary>
-        public double FrontEndSettlingTimeSeconds { get; set; } = 0.0005f;
+        public double FrontEndSettlingTimeSeconds { get; set; } = 0.0005;
 
         /// <summary>
         /// Validate compares this with Analog1 and Analog2 to decide which analog-only rules apply,
