@@ -5,6 +5,11 @@ using Xunit;
 
 namespace BrimeRia.Tests
 {
+    /// <summary>
+    /// The classes in the Startup collection run one after another, because they share the console
+    /// program's port setting.
+    /// </summary>
+    [Collection("Startup")]
     public class ConsoleTests
     {
         [Theory]

@@ -12,6 +12,7 @@ using Xunit;
 
 namespace BrimeRia.Tests
 {
+    [Collection("Startup")]
     public class InvokeTests : IClassFixture<BoardFixture>
     {
         private readonly BoardFixture fixture;
