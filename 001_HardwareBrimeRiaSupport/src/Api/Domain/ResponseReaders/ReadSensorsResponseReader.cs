@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Hardware.BrimeRiaSupport.Api.Contracts;
 using Hardware.BrimeRiaSupport.Api.Models.Responses;
 using JetBrains.Annotations;
