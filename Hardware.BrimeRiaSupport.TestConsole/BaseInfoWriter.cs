@@ -94,9 +94,9 @@ namespace Hardware.BrimeRiaSupport.TestConsole
 
             // Level 0 gives 2 spaces, and level 2 (a child) gives 6.
             var spaces = "".PadRight((2 * nestingLevel) + 2);
-            var wt = obj.GetType();
+            var type = obj.GetType();
 
-            if (wt.IsValueType || wt == typeof(string))
+            if (type.IsValueType || type == typeof(string))
             {
                 // This line needs a non-null sb. Here it is only reached through recursion, where
                 // the caller passes its builder.
@@ -108,7 +108,7 @@ namespace Hardware.BrimeRiaSupport.TestConsole
             var properties = new List<PropertyInfo>();
 
             // Indexers, such as a dictionary's, take arguments and are left out.
-            foreach (var pi in wt.GetProperties())
+            foreach (var pi in type.GetProperties())
             {
                 if (pi.CanRead && pi.GetIndexParameters().Length == 0)
                 {
@@ -129,7 +129,7 @@ namespace Hardware.BrimeRiaSupport.TestConsole
 
             if (nestingLevel == 0)
             {
-                sb.AppendLine(spaces + " Object: " + wt.Name);
+                sb.AppendLine(spaces + " Object: " + type.Name);
             }
 
             var strUnderlyingType = typeof(string);

@@ -435,11 +435,11 @@ namespace Hardware.BrimeRiaSupport.TestConsole
             // Reads the hex string two characters at a time, one byte per pair; for example
             // "01042000" becomes the bytes 0x01, 0x04, 0x20, 0x00. The string holds an even number
             // of digits, so the last pair is whole.
-            var stuff = Enumerable.Range(0, hexString.Length)
+            var configBytes = Enumerable.Range(0, hexString.Length)
                 .Where(x => x % 2 == 0)
                 .Select(x => Convert.ToByte(hexString.Substring(x, 2), 16))
                 .ToArray();
-            var request = new ConfigureRequest(stuff);
+            var request = new ConfigureRequest(configBytes);
             // This port is disposed without being used for the request, because RunApiCommand sets
             // up a separate port for Configure.
             using (var port = SetupNewSerialPort())
@@ -451,7 +451,7 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                 settings.LongWriteTimeout = 10000;
                 // This API instance is not used; the Configure call below goes through
                 // RunApiCommand, which opens its own port.
-                var _api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger((LoggingLevels)LoggingLevels.Debug, (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
+                var api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger((LoggingLevels)LoggingLevels.Debug, (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
                 var result = RunApiCommand(p => p.Configure(request));
                 return "done";
             }
@@ -483,10 +483,10 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                 settings.LongReadTimeout = 10000;
                 settings.LongWriteTimeout = 10000;
 
-                var _api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger((LoggingLevels.Trace), (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
+                var api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger((LoggingLevels.Trace), (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
                 // The expression is compiled on every call, so each command pays the compile cost
                 // again; the response is returned while the port is still inside the using block.
-                return apiCommand.Compile()(_api);
+                return apiCommand.Compile()(api);
             }
         }
         /// <summary>

@@ -494,12 +494,12 @@ namespace Hardware.BrimeRiaSupport
         {
             // Only a direct method call such as api => api.Reset() is accepted; its method name is
             // used in log and error messages.
-            if (apiCommand.Body is not System.Linq.Expressions.MethodCallExpression memberExpression)
+            if (apiCommand.Body is not System.Linq.Expressions.MethodCallExpression methodCall)
             {
                 throw new ArgumentException("The API expression supplied does not resolve to an API method call.");
             }
 
-            var storedName = memberExpression.Method.Name;
+            var commandName = methodCall.Method.Name;
 
             this.Lock(100);
             try
@@ -508,7 +508,7 @@ namespace Hardware.BrimeRiaSupport
 
                 var port = this.Port;
 
-                TraceLogger.WriteLine($"Initializing BrimeRia api to execute [{storedName}]...");
+                TraceLogger.WriteLine($"Initializing BrimeRia api to execute [{commandName}]...");
                 var pipeSettings = new BrimeRiaPipeSettings
                 {
                     ConnectionExternallyManaged = true
@@ -518,27 +518,27 @@ namespace Hardware.BrimeRiaSupport
                 // opening and closing stay with Lock and Unlock.
                 var api = BrimeRiaApiFactory.Create(new BrimeRiaBasicLogger(LoggingLevels.Fatal, (level, message) => TraceLogger.WriteLine($"{level}: {message}")), port, pipeSettings);
 
-                TraceLogger.WriteLine($"Executing command [{storedName}]...");
+                TraceLogger.WriteLine($"Executing command [{commandName}]...");
                 // The expression is compiled on every call.
-                var deviceInfoResponse = apiCommand.Compile()(api);
+                var response = apiCommand.Compile()(api);
 
-                if (deviceInfoResponse == null)
+                if (response == null)
                 {
-                    this.ThrowHardwareException($"No response received from a call to {storedName}.");
+                    this.ThrowHardwareException($"No response received from a call to {commandName}.");
                 }
-                else if (deviceInfoResponse.StatusResponse.StatusCode != BrimeRiaStatusCodes.NO_ERROR)
+                else if (response.StatusResponse.StatusCode != BrimeRiaStatusCodes.NO_ERROR)
                 {
-                    var message = $"Received a response of [{deviceInfoResponse.StatusResponse.StatusCode}]";
+                    var message = $"Received a response of [{response.StatusResponse.StatusCode}]";
 
                     this.ThrowHardwareException(message);
                 }
-                return deviceInfoResponse;
+                return response;
             }
             catch (Exception exception)
             {
                 // Every failure, including the hardware exceptions thrown above, is posted to the
                 // status monitor and rethrown as the exception it returns.
-                throw this.Status.PostOperationException(exception, $"There was a problem executing [{storedName}].");
+                throw this.Status.PostOperationException(exception, $"There was a problem executing [{commandName}].");
             }
             finally
             {

@@ -82,9 +82,9 @@ namespace Hardware.BrimeRiaSupport
             if (deviceInfo.Name.Contains("ProSwift"))
             {
                 // This match is case-sensitive, unlike the parameterless overload; if nothing
-                // matches, proSwiftBoard is null and the next line throws.
-                var proSwiftBoard = builder.repo.ComponentInfoCollection.FirstOrDefault(c => c.ComponentId.EndsWith("NucleoControllerBoard"));
-                var controllerBoard = builder.repo.GetComponent(proSwiftBoard.ComponentId);
+                // matches, controllerBoardInfo is null and the next line throws.
+                var controllerBoardInfo = builder.repo.ComponentInfoCollection.FirstOrDefault(c => c.ComponentId.EndsWith("NucleoControllerBoard"));
+                var controllerBoard = builder.repo.GetComponent(controllerBoardInfo.ComponentId);
                 var proSwift = builder.repo.GetComponent("ProSwiftBoard");
 
                 components.Add(controllerBoard);

@@ -36,7 +36,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain
             IBrimeRiaRequestHandler sampleHandler,
             IBrimeRiaRequestHandler dataStreamHandler,
             IBrimeRiaRequestHandler haltDataStreamHandler,
-            IBrimeRiaRequestHandler getFirmewareVersionHandler,
+            IBrimeRiaRequestHandler getFirmwareVersionHandler,
             IBrimeRiaRequestHandler readSensorsHandler)
         {
             // Handlers are not null-checked here; a null handler throws only when Process first
@@ -48,7 +48,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain
             this.sampleHandler = sampleHandler;
             this.dataStreamHandler = dataStreamHandler;
             this.haltDataStreamHandler = haltDataStreamHandler;
-            this.getFirmwareVersionHandler = getFirmewareVersionHandler;
+            this.getFirmwareVersionHandler = getFirmwareVersionHandler;
             this.readSensorsHandler = readSensorsHandler;
         }
 

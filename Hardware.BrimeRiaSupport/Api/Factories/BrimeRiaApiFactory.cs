@@ -43,19 +43,17 @@ namespace Hardware.BrimeRiaSupport.Api.Factories
             // parser and pipe created above.
             IBrimeRiaRequestHandler flashLedHandler = CreateFlashLedHandler(logger, parser, pipe);
             IBrimeRiaRequestHandler resetHandler = CreateResetHandler(logger, parser, pipe);
-            IBrimeRiaRequestHandler writeHandler = CreateConfigureHandler(logger, parser, pipe);
+            IBrimeRiaRequestHandler configureHandler = CreateConfigureHandler(logger, parser, pipe);
             IBrimeRiaRequestHandler sampleHandler = CreateSampleHandler(logger, parser, pipe);
             IBrimeRiaRequestHandler dataStreamHandler = CreateDataStreamHandler(logger, parser, pipe);
-            // HaltDataStreamHandler lacks the Create prefix, but it builds its handler the same
-            // way the other factory methods do.
-            IBrimeRiaRequestHandler haltDataStreamHandler = HaltDataStreamHandler(logger, parser, pipe);
+            IBrimeRiaRequestHandler haltDataStreamHandler = CreateHaltDataStreamHandler(logger, parser, pipe);
             IBrimeRiaRequestHandler getFirmwareVersionHandler = CreateGetFirmwareVersionHandler(logger, parser, pipe);
             // The provider constructor takes these handlers by position, so the argument order
             // below must match its parameter list.
             IBrimeRiaRequestHandler readSensorsHandler = CreateReadSensorsHandler(logger, parser, pipe);
 
             // Create the actual API Provider.
-            return new BrimeRiaApiProvider(getDeviceInfoHandler, flashLedHandler, resetHandler, writeHandler,
+            return new BrimeRiaApiProvider(getDeviceInfoHandler, flashLedHandler, resetHandler, configureHandler,
                                               sampleHandler, dataStreamHandler, haltDataStreamHandler,
                                               getFirmwareVersionHandler, readSensorsHandler);
         }
@@ -211,9 +209,9 @@ namespace Hardware.BrimeRiaSupport.Api.Factories
             return new DataStreamRequestHandler(logger, pipe, writer, reader);
         }
 
-        private static IBrimeRiaRequestHandler HaltDataStreamHandler(IBrimeRiaLogger logger,
-                                                                        IBrimeRiaResponseParser parser,
-                                                                        IBrimeRiaPipe pipe)
+        private static IBrimeRiaRequestHandler CreateHaltDataStreamHandler(IBrimeRiaLogger logger,
+                                                                              IBrimeRiaResponseParser parser,
+                                                                              IBrimeRiaPipe pipe)
         {
             // Create the writer and reader.
             var writer = new BasicRequestWriter<HaltDataStreamRequest>(logger, pipe);

@@ -71,7 +71,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
         {
             try
             {
-                ThreadStart ts = new ThreadStart(ReadMesaurements);
+                ThreadStart ts = new ThreadStart(ReadMeasurements);
                 readStream = new Thread(ts);
 
                 streaming = true;
@@ -114,7 +114,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
             return response;
         }
 
-        public void ReadMesaurements()
+        public void ReadMeasurements()
         {
             while (streaming == true)
             {
