@@ -107,7 +107,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain
                     header[1] = packetCountByte;
                     header[2] = commandCode;
                     header[3] = packetIndex;
-                    Array.Copy(payloadData, 0, header, 4, remainder);
+                    Array.Copy(payloadData, 0, header, BrimeriaDataPackageConfiguration.HeaderLength, remainder);
                 }
 
                 // Calculate checksum bytes

@@ -131,7 +131,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
 
                     foreach (var packet in readBaseResponse.Packets)
                     {
-                        for (int i = 0; i < packet.Payload.Length; i = i + 5)
+                        for (int i = 0; i < packet.Payload.Length; i = i + BrimeriaDataPackageConfiguration.SampleReadingSize)
                         {
                             // Each reading is an id byte followed by a four-byte float, so the
                             // loop steps five bytes at a time.

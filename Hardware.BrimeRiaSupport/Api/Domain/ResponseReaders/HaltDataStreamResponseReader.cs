@@ -21,7 +21,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
             do
             {
                 response = ReadBase();
-            } while (response.Packets.First().CommandCode != "h");   // "h" is the command code for halting the data stream
+            } while (response.Packets.First().CommandCode != BrimeRiaCommandCodes.HaltDataStream);
             return response;
         }
     }

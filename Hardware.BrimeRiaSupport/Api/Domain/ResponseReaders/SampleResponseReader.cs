@@ -27,7 +27,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
             foreach (Packet packet in readBaseResponse.Packets.Skip(1)) // SKIP 1 BECAUSE 1st packet is a configuration flag in 0xB3 sample request
             {
                 // Five bytes per reading: one id byte and a four-byte float.
-                for (int i = 0; i < packet.Payload.Length; i = i + 5)
+                for (int i = 0; i < packet.Payload.Length; i = i + BrimeriaDataPackageConfiguration.SampleReadingSize)
                 {
                     var sample = new byte[BrimeriaDataPackageConfiguration.SampleReadingSize];
                     Array.Copy(packet.Payload, i, sample, 0, BrimeriaDataPackageConfiguration.SampleReadingSize);

@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     public class ConfigureRequest : BaseRequest
@@ -5,7 +7,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// The payload may be longer than one packet holds; the pipe then splits it across packets.
         /// </summary>
-        public ConfigureRequest(byte[] payload) : base("c")
+        public ConfigureRequest(byte[] payload) : base(BrimeRiaCommandCodes.Configure)
         {
             this.Payload = payload;
         }

@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     /// <summary>
@@ -8,7 +10,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "s"; the provider casts the reply to DataStreamResponse.
         /// </summary>
-        public DataStreamRequest() : base("s")
+        public DataStreamRequest() : base(BrimeRiaCommandCodes.DataStream)
         {
         }
     }

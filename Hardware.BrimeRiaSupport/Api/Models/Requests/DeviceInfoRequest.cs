@@ -1,5 +1,6 @@
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
+    using Hardware.BrimeRiaSupport.Api.Contracts;
     using Hardware.BrimeRiaSupport.Api.Domain;
 
     /// <summary>
@@ -11,7 +12,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "i" with no payload; the provider casts the reply to DeviceInfoResponse.
         /// </summary>
-        public DeviceInfoRequest() : base("i")
+        public DeviceInfoRequest() : base(BrimeRiaCommandCodes.GetDeviceInfo)
         { }
     }
 }

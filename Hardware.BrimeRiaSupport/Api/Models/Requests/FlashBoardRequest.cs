@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     /// <summary>
@@ -14,7 +16,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// Initializes a new instance of the <see cref="FlashBoardRequest"/> class.
         /// </summary>
         /// <param name="filePath">The file path of the file to be flashed.</param>
-        public FlashBoardRequest(string filePath): base("l")
+        public FlashBoardRequest(string filePath): base(BrimeRiaCommandCodes.FlashBoardRequest)
         {
             // Uses the same code "l" as StartFlashingModeRequest. FilePath is not copied into
             // Payload, so the pipe does not send it.

@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     /// <summary>
@@ -8,7 +10,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "f" with no payload; the reply is cast to BasicResponse.
         /// </summary>
-        public FlashLedRequest() : base("f")
+        public FlashLedRequest() : base(BrimeRiaCommandCodes.FlashLed)
         {
         }
     }

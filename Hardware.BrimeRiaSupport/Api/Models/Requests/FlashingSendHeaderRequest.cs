@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     /// <summary>
@@ -8,7 +10,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "t" with a null payload, so the pipe sends one header-only packet.
         /// </summary>
-        public FlashingSendHeaderRequest(): base("t")
+        public FlashingSendHeaderRequest(): base(BrimeRiaCommandCodes.FlashingSendHeader)
         {
         }
     }

@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     /// <summary>
@@ -8,6 +10,6 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "p"; Payload stays null unless a caller sets it.
         /// </summary>
-        public FlashingSendPayloadRequest() : base("p") { }
+        public FlashingSendPayloadRequest() : base(BrimeRiaCommandCodes.FlashingSendPayload) { }
     }
 }

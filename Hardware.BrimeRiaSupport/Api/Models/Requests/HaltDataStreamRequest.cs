@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     public class HaltDataStreamRequest : BaseRequest
@@ -6,7 +8,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// Code "h"; the provider creates this through Activator, so it needs a public
         /// parameterless constructor.
         /// </summary>
-        public HaltDataStreamRequest() : base("h")
+        public HaltDataStreamRequest() : base(BrimeRiaCommandCodes.HaltDataStream)
         {
         }
     }

@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     /// <summary>
@@ -8,7 +10,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "j" with no payload, sent as a single header-only packet.
         /// </summary>
-        public ReadFirmwareVersionRequest() : base("j")
+        public ReadFirmwareVersionRequest() : base(BrimeRiaCommandCodes.ReadFirmwareVersion)
         {
         }
     }

@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     /// <summary>
@@ -8,7 +10,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "e" with no payload; the provider casts the reply to ReadSensorsResponse.
         /// </summary>
-        public ReadSensorsRequest() : base("e")
+        public ReadSensorsRequest() : base(BrimeRiaCommandCodes.ReadSensors)
         {
         }
     }

@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     public class ResetRequest : BaseRequest
@@ -5,7 +7,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "r"; the provider creates this through Activator when no request is passed.
         /// </summary>
-        public ResetRequest() : base("r")
+        public ResetRequest() : base(BrimeRiaCommandCodes.Reset)
         {
         }
     }

@@ -1,5 +1,6 @@
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
+    using Hardware.BrimeRiaSupport.Api.Contracts;
     using System;
 
     /// <summary>
@@ -16,7 +17,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// Initializes a new instance of the <see cref="SampleRequest"/> class.
         /// </summary>
         /// <param name="samples">The sample count.</param>
-        public SampleRequest(int samples) : base("m")
+        public SampleRequest(int samples) : base(BrimeRiaCommandCodes.Sample)
         {
             this.Samples = samples;
             // BitConverter uses the machine's byte order, so on little-endian hardware 10 becomes

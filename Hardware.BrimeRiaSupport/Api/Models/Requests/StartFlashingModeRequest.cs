@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     /// <summary>
@@ -8,7 +10,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "l", the same code FlashBoardRequest uses, with no payload.
         /// </summary>
-        public StartFlashingModeRequest() : base("l")
+        public StartFlashingModeRequest() : base(BrimeRiaCommandCodes.StartFlashingMode)
         {
         }
     }

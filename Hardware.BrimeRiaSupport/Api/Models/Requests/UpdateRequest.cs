@@ -1,3 +1,5 @@
+using Hardware.BrimeRiaSupport.Api.Contracts;
+
 namespace Hardware.BrimeRiaSupport.Api.Models.Requests
 {
     /// <summary>
@@ -8,6 +10,6 @@ namespace Hardware.BrimeRiaSupport.Api.Models.Requests
         /// <summary>
         /// Code "u"; this constructor sets no payload.
         /// </summary>
-        public UpdateRequest() : base("u") { }
+        public UpdateRequest() : base(BrimeRiaCommandCodes.Update) { }
     }
 }

@@ -74,7 +74,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.SolutionFinder
 			// Note that there's certain common settings under 'AVAG Platform', like Timers and such,
 			// that don't actually belong to a sensor and can be set the same across channels so there's only
 			// one set of them.
-			Channels independentChannel = unchecked((Channels) (-1));
+			Channels independentChannel = Channels.Undefined;
 
 			// Top-level properties become settings on the unassigned (-1) channel, except
 			// MeasurementConfigurations, which holds the per-sensor blocks.
@@ -148,7 +148,7 @@ namespace Hardware.BrimeRiaSupport.Api.Models.SolutionFinder
 				}
 				// This starting value is always overwritten by TryParse or replaced by the throw
 				// below.
-				var sensor = unchecked((Channels) (-1));
+				var sensor = Channels.Undefined;
 				// Enum.TryParse is case-sensitive here and also accepts numeric text, so "0"
 				// parses to the channel with value 0.
 				if (!Enum.TryParse(channelAssignmentText, out sensor))
