@@ -132,7 +132,6 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                 sb.AppendLine(spaces + " Object: " + type.Name);
             }
 
-            var strUnderlyingType = typeof(string);
             foreach (var pi in properties)
             {
                 var name = pi.Name.PadRight(maxPropWidth, ' ');
@@ -141,8 +140,8 @@ namespace Hardware.BrimeRiaSupport.TestConsole
 
                 // The runtime type is checked as well, so an object-typed property holding a boxed
                 // number or a string prints inline instead of recursing.
-                if (pi.PropertyType.IsValueType || pi.PropertyType == strUnderlyingType ||
-                    (valueUnderlyingType != null && (valueUnderlyingType.IsValueType || valueUnderlyingType == strUnderlyingType)))
+                if (pi.PropertyType.IsValueType || pi.PropertyType == typeof(string) ||
+                    (valueUnderlyingType != null && (valueUnderlyingType.IsValueType || valueUnderlyingType == typeof(string))))
                 {
                     sb.AppendLine(string.Format("{0}  + {1} : {2}", spaces, name, value));
                 }

@@ -451,8 +451,8 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                 settings.LongWriteTimeout = 10000;
                 // This API instance is not used; the Configure call below goes through
                 // RunApiCommand, which opens its own port.
-                var api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger((LoggingLevels)LoggingLevels.Debug, (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
-                var result = RunApiCommand(p => p.Configure(request));
+                var api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger(LoggingLevels.Debug, (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
+                RunApiCommand(p => p.Configure(request));
                 return "done";
             }
 
@@ -470,9 +470,6 @@ namespace Hardware.BrimeRiaSupport.TestConsole
             var call = apiCommand.Body as MethodCallExpression;
             if (call == null) throw new ArgumentException("The API expression supplied does not resolve to an API method call.");
 
-            // Only the method name is kept here, for example "ReadSensors" for a =>
-            // a.ReadSensors().
-            var commandMnemonic = call.Method.Name;
             using (var port = SetupNewSerialPort())
             {
                 displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, Environment.NewLine + ">>Initializing firmware api...");
@@ -483,7 +480,7 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                 settings.LongReadTimeout = 10000;
                 settings.LongWriteTimeout = 10000;
 
-                var api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger((LoggingLevels.Trace), (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
+                var api = BrimeRiaApiFactory.Create(new BrimeRiaDebugLogger(LoggingLevels.Trace, (level, message) => displayHandler.WriteLine(BaseInfoWriter.TextTypes.Debug, message)), port, settings);
                 // The expression is compiled on every call, so each command pays the compile cost
                 // again; the response is returned while the port is still inside the using block.
                 return apiCommand.Compile()(api);
@@ -501,9 +498,7 @@ namespace Hardware.BrimeRiaSupport.TestConsole
         }
         private static string GetTypeName(Type type)
         {
-
-            var workingType = GetWorkingType(type);
-            return workingType.Name;
+            return GetWorkingType(type).Name;
         }
         /// <summary>
         /// Nullable types are unwrapped, so int? is shown as Int32.

@@ -24,7 +24,6 @@ namespace Hardware.BrimeRiaSupport.TestConsole.Api
         
         public static RawCalculationResult GetRawCalculationResultFromService(string apiUrl, BrimeriaSolution brimeriaSolution)
         {
-            RawCalculationResult resultFromService;
             using (WebClient client = new WebClient())
             {
                 client.Headers[HttpRequestHeader.ContentType] = "application/json";
@@ -32,10 +31,8 @@ namespace Hardware.BrimeRiaSupport.TestConsole.Api
                 // The setup is posted as indented JSON and the whole response body is read as one
                 // RawCalculationResult; an HTTP error status makes UploadString throw instead of
                 // returning.
-                resultFromService = JsonConvert.DeserializeObject<RawCalculationResult>(client.UploadString(apiUrl, "POST", brimeriaSolution.SerializeToJson(Formatting.Indented)));
+                return JsonConvert.DeserializeObject<RawCalculationResult>(client.UploadString(apiUrl, "POST", brimeriaSolution.SerializeToJson(Formatting.Indented)));
             }
-
-            return resultFromService;
         }
 
         public static BrimeriaSolution ParseSolution(string jsonSolution)

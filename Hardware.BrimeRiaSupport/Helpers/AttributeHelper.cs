@@ -32,8 +32,7 @@ namespace Hardware.BrimeRiaSupport.Helpers
 
                 // Only the first matching attribute is kept when several, inherited ones included,
                 // decorate the property.
-                var attr = new BrimeRiaProperty<TAttribute>(obj, property, (TAttribute)attributes[0]);
-                properties.Add(attr);
+                properties.Add(new BrimeRiaProperty<TAttribute>(obj, property, (TAttribute)attributes[0]));
             }
 
             return properties;

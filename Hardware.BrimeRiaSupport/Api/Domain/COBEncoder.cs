@@ -53,7 +53,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain
             // The output is one byte shorter; an empty input throws while sizing the array.
             byte[] result = new byte[word.Length - 1];
 
-            int codeCount = (int)word[0];
+            int codeCount = word[0];
 
             for (int i = 1; i < word.Length; i++)
             {

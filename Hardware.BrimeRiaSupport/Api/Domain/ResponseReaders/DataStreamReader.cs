@@ -71,8 +71,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
         {
             try
             {
-                ThreadStart ts = new ThreadStart(ReadMeasurements);
-                readStream = new Thread(ts);
+                readStream = new Thread(ReadMeasurements);
 
                 streaming = true;
                 readStream.Start();
@@ -108,10 +107,8 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
                 // below does not share the pipe with it.
                 readStream.Join();
             }
-            IBrimeRiaRequest hdsr = new HaltDataStreamRequest();
-            IBrimeRiaResponse response = new HaltDataStreamRequestHandler(Logger, Pipe, new BasicRequestWriter<HaltDataStreamRequest>(Logger, Pipe),
-                new HaltDataStreamResponseReader(Logger, new BasicResponseParser(), Pipe)).ProcessRequest(hdsr);
-            return response;
+            return new HaltDataStreamRequestHandler(Logger, Pipe, new BasicRequestWriter<HaltDataStreamRequest>(Logger, Pipe),
+                new HaltDataStreamResponseReader(Logger, new BasicResponseParser(), Pipe)).ProcessRequest(new HaltDataStreamRequest());
         }
 
         public void ReadMeasurements()
@@ -140,12 +137,9 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
                             // throw, which the general catch treats as fatal and stops streaming.
                             Array.Copy(packet.Payload, i, sample, 0, BrimeriaDataPackageConfiguration.SampleReadingSize);
                             byte id = sample[0];
-                            float value;
                             // The float bytes are read in the machine's byte order, with no swap.
-                            value = BitConverter.ToSingle(sample.Skip(1).ToArray(), 0);
-                            SampleReading sampleReading;
-                            sampleReading = new SampleReading(id, value);
-                            sampleResponse.Readings.Add(sampleReading);
+                            float value = BitConverter.ToSingle(sample.Skip(1).ToArray(), 0);
+                            sampleResponse.Readings.Add(new SampleReading(id, value));
 
                         }
                     }

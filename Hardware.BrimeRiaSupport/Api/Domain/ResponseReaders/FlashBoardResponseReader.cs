@@ -16,9 +16,7 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
         /// </summary>
         public override IBrimeRiaResponse Read(IBrimeRiaRequest request = null)
         {
-            var response = ReadBase();
-
-            return response;
+            return ReadBase();
         }
     }
 }

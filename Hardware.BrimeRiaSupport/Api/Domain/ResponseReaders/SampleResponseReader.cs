@@ -32,12 +32,9 @@ namespace Hardware.BrimeRiaSupport.Api.Domain.ResponseReaders
                     var sample = new byte[BrimeriaDataPackageConfiguration.SampleReadingSize];
                     Array.Copy(packet.Payload, i, sample, 0, BrimeriaDataPackageConfiguration.SampleReadingSize);
                     byte id = sample[0];
-                    float value;
                     // Unlike FromHexToFloat, these bytes are not reordered.
-                    value = BitConverter.ToSingle(sample.Skip(1).ToArray(), 0);
-                    SampleReading sampleReading;
-                    sampleReading = new SampleReading(id, value);
-                    response.Readings.Add(sampleReading);
+                    float value = BitConverter.ToSingle(sample.Skip(1).ToArray(), 0);
+                    response.Readings.Add(new SampleReading(id, value));
                 }
             }
             return response;

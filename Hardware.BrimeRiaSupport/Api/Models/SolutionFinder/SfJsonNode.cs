@@ -79,10 +79,9 @@ namespace Hardware.BrimeRiaSupport.Api.Models.SolutionFinder
 			// exactly; one missing name stops the loop and returns false.
 			foreach (TEnum key in Enum.GetValues(typeof(TEnum)))
 			{
-				JToken value;
 				// JObject.TryGetValue(string) matches the key name exactly, so JSON key casing
 				// must equal the enum member name.
-				if (!JsonObject.TryGetValue(key.ToString(), out value))
+				if (!JsonObject.TryGetValue(key.ToString(), out _))
 				{
 					hasAllKeys = false;
 					break;

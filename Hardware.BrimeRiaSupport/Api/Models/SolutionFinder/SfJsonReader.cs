@@ -52,9 +52,8 @@ namespace Hardware.BrimeRiaSupport.Api.Models.SolutionFinder
 
 			// Ensure the config ID is a GUID.
 			string configIdString = rootNode[SfJsonRootNodeRequiredFields.ConfigId].ToString();
-			Guid configId;
 			// ConfigId has to parse as a GUID; any other text is rejected.
-			if (!Guid.TryParse(configIdString, out configId))
+			if (!Guid.TryParse(configIdString, out _))
 			{
 				throw new FormatException("Invalid ConfigId. Expected [ADISense1000], received [" + configIdString + "].");
 			}
@@ -146,12 +145,9 @@ namespace Hardware.BrimeRiaSupport.Api.Models.SolutionFinder
 					throw new FormatException("One of the elements of object MeasurementConfigurations does " +
 					                          "not contain a required property [ChannelAssignment] to identify the sensor it's for.");
 				}
-				// This starting value is always overwritten by TryParse or replaced by the throw
-				// below.
-				var sensor = Channels.Undefined;
 				// Enum.TryParse is case-sensitive here and also accepts numeric text, so "0"
 				// parses to the channel with value 0.
-				if (!Enum.TryParse(channelAssignmentText, out sensor))
+				if (!Enum.TryParse(channelAssignmentText, out Channels sensor))
 				{
 					throw new FormatException("[" + channelAssignmentText + "] is not a valid sensor.");
 				}
