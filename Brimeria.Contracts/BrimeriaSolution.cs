@@ -54,7 +54,7 @@ namespace Brimeria.Contracts
             return result;
         }
 
-        public string SerializeToJson(Formatting isIndented= Formatting.Indented)
+        public string SerializeToJson(Formatting formatting= Formatting.Indented)
         {
             // Both methods must use the same settings. Null properties are left out on save and
             // skipped on load, and enums travel as names or EnumMember text.
@@ -67,7 +67,7 @@ namespace Brimeria.Contracts
             
             settings.Converters.Add(new StringEnumConverter());
 
-            return JsonConvert.SerializeObject(this, isIndented, settings);
+            return JsonConvert.SerializeObject(this, formatting, settings);
         }
 
         /// <summary>

@@ -232,7 +232,7 @@ namespace Brimeria.Contracts
                     }
                 }
 
-                if((MeasurementType)==MeasurementTypes.Undefined)
+                if(MeasurementType==MeasurementTypes.Undefined)
                 {
                     validateElement.Elements.Add(new BrimeriaValidationElement {
                             Code = BrimeriaValidationCodes.MeasurementTypeUndefined,

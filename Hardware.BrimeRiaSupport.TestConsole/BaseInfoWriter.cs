@@ -149,13 +149,13 @@ namespace Hardware.BrimeRiaSupport.TestConsole
                 {
                     // Only IList is expanded with a count. Other enumerables fall through to a
                     // plain nested dump of their properties.
-                    var asEnumerable = value as System.Collections.IList;
-                    if (asEnumerable != null)
+                    var list = value as System.Collections.IList;
+                    if (list != null)
                     {
-                        sb.AppendLine($"{spaces}  + {name} : {pi.PropertyType.Name}  (count: {asEnumerable.Count})");
+                        sb.AppendLine($"{spaces}  + {name} : {pi.PropertyType.Name}  (count: {list.Count})");
 
                         var itemPos = 0;
-                        foreach (var item in asEnumerable)
+                        foreach (var item in list)
                         {
                             sb.AppendLine($"{spaces}   > {name}[{itemPos}]");
                             // Items are indented two levels deeper than the property. Null items

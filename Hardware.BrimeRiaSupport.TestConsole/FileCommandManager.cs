@@ -49,19 +49,17 @@ namespace Hardware.BrimeRiaSupport.TestConsole
 
             // Split always returns at least one element, so the Length check below always passes.
             // An empty line becomes a None command.
-            var command = _fileReader.ReadLine().Split(' ');
+            var words = _fileReader.ReadLine().Split(' ');
 
-            if (command.Length > 0)
+            if (words.Length > 0)
             {
-                var cmd = _commandParser.Parse(command[0]);
+                result.Command = _commandParser.Parse(words[0]);
 
-                result.Command = cmd;
-
-                for (var i = 1; i < command.Length; i++)
+                for (var i = 1; i < words.Length; i++)
                 {
                     // Parameters are separated by single spaces. Repeated spaces produce
                     // empty-string parameters.
-                    result.Params.Add(command[i]);
+                    result.Params.Add(words[i]);
                 }
             }
 
